@@ -110,6 +110,9 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Every component of type T in the scene, as it stands now.</summary>
+        internal static T[] Scene<T>() => objects.SelectMany(g => g.comps).OfType<T>().ToArray();
+
         static void Awaken()
         {
             if (building) return;
@@ -121,7 +124,7 @@ namespace UnityEngine
 
         static void Call(string message)
         {
-            foreach (var b in objects.SelectMany(g => g.comps).OfType<MonoBehaviour>().ToArray())
+            foreach (var b in Scene<MonoBehaviour>())
                 if (b)
                 {
                     if (!b.started)

@@ -35,7 +35,7 @@ namespace UnityEngine
 
         public static Object[] FindObjectsOfType(Type type)
         {
-            var found = Engine.objects.SelectMany(g => g.comps).Where(type.IsInstanceOfType).ToArray();
+            var found = Engine.Scene<Component>().Where(type.IsInstanceOfType).ToArray();
             var all = (Object[])Array.CreateInstance(type, found.Length);
             Array.Copy(found, all, found.Length);
             return all;

@@ -74,7 +74,7 @@ namespace UnityEngine
             OverlapCircleAll(point, radius, layerMask).FirstOrDefault();
 
         public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask = -1) =>
-            Colliders().Where(c => (layerMask >> c.gameObject.layer & 1) != 0 && Near(c.bounds, point, radius)).ToArray();
+            Engine.Scene<Collider2D>().Where(c => (layerMask >> c.gameObject.layer & 1) != 0 && Near(c.bounds, point, radius)).ToArray();
 
         static bool Near(Bounds b, Vector2 p, float radius)
         {
@@ -82,16 +82,14 @@ namespace UnityEngine
             return dx * dx + dy * dy <= radius * radius;
         }
 
-        static Collider2D[] Colliders() => Engine.objects.SelectMany(g => g.comps).OfType<Collider2D>().ToArray();
-
         /// <summary>Moves every body, then sends the messages of the contacts that began in this step.</summary>
         internal static void Step()
         {
             float dt = Time.deltaTime;
-            var colliders = Colliders();
+            var colliders = Engine.Scene<Collider2D>();
             var now = new HashSet<(Collider2D, Collider2D)>();
             var begun = new List<(Collider2D a, Collider2D b, Vector2 point)>();
-            foreach (var body in Engine.objects.SelectMany(g => g.comps).OfType<Rigidbody2D>().ToArray())
+            foreach (var body in Engine.Scene<Rigidbody2D>())
             {
                 body.velocity += gravity * (body.gravityScale * dt);
                 var own = body.collider2D;
