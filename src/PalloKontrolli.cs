@@ -14,6 +14,7 @@ public class PalloKontrolli : MonoBehaviour {
         gameObject.tag = "pallo";
         // Initial push; FixedUpdate then rescales it to nopeus.
         rigidbody2D.AddForce(new Vector2(90f, 80f));
+        luoAjastin();
     }
 
     /// <summary>
@@ -38,7 +39,7 @@ public class PalloKontrolli : MonoBehaviour {
 
     private void valiAika(object sender, ElapsedEventArgs e)
     {
-        nopeus += 0.0001f;
+        lock (this) nopeus += 0.0001f;
     }
 	
     /// <summary>
@@ -49,7 +50,7 @@ public class PalloKontrolli : MonoBehaviour {
     {
         pommirajahti = true;
         rigidbody2D.AddForce(suunta);
-        nopeus *= 1.8f;
+        lock (this) nopeus *= 1.8f;
         rigidbody2D.velocity = rigidbody2D.velocity.normalized * nopeus;
 
         System.Timers.Timer t = new System.Timers.Timer();
@@ -57,7 +58,7 @@ public class PalloKontrolli : MonoBehaviour {
         t.Start();
         t.Elapsed += delegate(object sender, ElapsedEventArgs e)
         {
-            nopeus *= 0.98f;
+            lock (this) nopeus *= 0.98f;
         };
 
 
@@ -82,7 +83,6 @@ public class PalloKontrolli : MonoBehaviour {
             // Keeps the ball at exactly nopeus every physics step; a ball with zero velocity stays
             // at rest because its normalized velocity is zero.
             rigidbody2D.velocity = rigidbody2D.velocity.normalized * nopeus;
-            luoAjastin();
         }
     }
 

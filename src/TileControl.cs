@@ -39,6 +39,7 @@ public class TileControl : MonoBehaviour
         {
             b = (GameObject)Instantiate(Resources.Load("sounds/OsumaAani"));
             b.audio.PlayOneShot(audio.clip);
+            Destroy(b, 3f);
 
             if (col.gameObject.tag == "ammus")
             {
@@ -53,7 +54,8 @@ public class TileControl : MonoBehaviour
 		// Jos pallo tödistää niin tuhoutuu
 		if (col.gameObject.tag == "pallo" && max_osumat == 0) {
             b = (GameObject)Instantiate(Resources.Load("sounds/OsumaAani"));
-            audio.PlayOneShot(b.audio.clip);
+            b.audio.PlayOneShot(b.audio.clip);
+            Destroy(b, 3f);
 
             bonusMahdollisuus();
 			Destroy (this.gameObject);

@@ -22,11 +22,14 @@ public class pelinTarkistus : MonoBehaviour {
 		pelaaja = GameObject.FindGameObjectWithTag("Player");
 	
 	}
-	//updates every physics step
-	void FixedUpdate () {
-		if (Input.GetKeyDown(KeyCode.Escape)) {	//pause by pressing ESC
+	//keys are read every frame, as a frame may have no physics step; ESC pauses only while time runs
+	void Update () {
+		if (Input.GetKeyDown(KeyCode.Escape) && Time.timeScale > 0) {	//pause by pressing ESC
 				pausemenu = true;
 			}
+	}
+	//updates every physics step
+	void FixedUpdate () {
 		GameObject hakuLuuppi = GameObject.FindGameObjectWithTag("tile");		//searches tiles
 		GameObject hakuSisäinen =GameObject.FindGameObjectWithTag("tileAmmuttava");		//searches shootable tiles
 		// The level ends only when no object carries either tile tag; ball and position checks
@@ -62,6 +65,7 @@ public class pelinTarkistus : MonoBehaviour {
 				havio = true;
                 return;
             }
+            Instantiate(Resources.Load("pallo"));	//next life starts with a new ball
         }
         foreach (GameObject ball in pallolista){	//if one ball missed, destroy it 
             float ypos = ball.transform.position.y;

@@ -57,6 +57,10 @@ public class JobTests : Play
         Run("frames 3");
         Assert.Equal(50, Ball.rigidbody2D.velocity.magnitude, 1);
         Assert.True(Ball.rigidbody2D.velocity.y < 0);
+        // One speed-up timer a ball: a second of real time adds 0.0001, however many steps ran.
+        Run("frames 100");
+        System.Threading.Thread.Sleep(1500);
+        Assert.InRange(Ball.GetComponent<PalloKontrolli>().nopeus, 50, 50.001f);
     }
 
     [Fact]
@@ -158,6 +162,13 @@ public class JobTests : Play
     [Fact]
     public void GameIsOverWhenNoBallIsLeft()
     {
+        var check = (pelinTarkistus)Object.FindObjectsOfType(typeof(pelinTarkistus)).Single();
+        check.lives = 2;
+        Object.Destroy(Ball);
+        Run("frames 3");
+        Assert.Equal(1, check.lives);
+        Assert.Single(Tagged("pallo"));
+        Assert.Empty(GUI.drawn.Skip(1));
         Object.Destroy(Ball);
         Run("frames 3");
         Assert.Equal(new[] { "label Game Over.", "button Restart", "button Quit" }, GUI.drawn);
