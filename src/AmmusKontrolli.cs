@@ -20,7 +20,7 @@ public class AmmusKontrolli : MonoBehaviour
         tuhoaja.setObjekti(this.gameObject);
 
         // The hit effect spawns at the first contact point.
-        GameObject hitEffect = (GameObject)Instantiate(Resources.Load("LuotiOsuma"), contact.point, Quaternion.identity);
+        Instantiate(Resources.Load("LuotiOsuma"), contact.point, Quaternion.identity);
     }
 
 

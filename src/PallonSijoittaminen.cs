@@ -12,7 +12,7 @@ public class PallonSijoittaminen : MonoBehaviour {
                 return;
 
             // Touching this pickup spawns a fresh PallonSijoittaminen object and removes this one.
-            GameObject b = (GameObject)Instantiate(Resources.Load("PallonSijoittaminen"));
+            Instantiate(Resources.Load("PallonSijoittaminen"));
             Destroy(this.gameObject);
 
         }

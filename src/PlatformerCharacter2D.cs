@@ -76,8 +76,7 @@ public class PlatformerCharacter2D : MonoBehaviour
         var dir = mousuPos - pos;
         var angle = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
 
-        GameObject stancePrefab = null;
-        stancePrefab = Resources.Load("Ammus") as GameObject;
+        GameObject stancePrefab = Resources.Load("Ammus") as GameObject;
 
         GameObject fireObj = Instantiate(stancePrefab, pos, transform.rotation) as GameObject;
         fireObj.transform.rotation = Quaternion.AngleAxis(angle, Vector3.forward);

@@ -54,10 +54,10 @@ public class PommiKontrolli : MonoBehaviour
         {
             // Only "tile" and "tileAmmuttava" tags break here, so "harmaatile" tiles survive
             // blasts.
-            if (obj.collider2D.tag == "tile" || obj.collider2D.tag == "tileAmmuttava")
-                Destroy(obj.collider2D.gameObject);
+            if (obj.tag == "tile" || obj.tag == "tileAmmuttava")
+                Destroy(obj.gameObject);
 
-            if (obj.collider2D.tag == "pallo")
+            if (obj.tag == "pallo")
             {
                 Vector2 t = obj.transform.position;
                 // The force points from the bomb to the ball and grows with distance: a ball 2
@@ -94,7 +94,7 @@ public class PommiKontrolli : MonoBehaviour
         if (distance > r)
             return;
 
-        SpriteRenderer rend = min.gameObject.GetComponent<SpriteRenderer>();
+        SpriteRenderer rend = min.GetComponent<SpriteRenderer>();
         Sprite temp = Resources.Load<Sprite>("lightblue2");
 
 

@@ -71,7 +71,7 @@ public class pelinTarkistus : MonoBehaviour {
             float ypos = ball.transform.position.y;
             // A ball that leaves this vertical band, below -13 or above 50, counts as lost.
             if (ypos < -13 || ypos > 50) {
-                Destroy(ball.gameObject);
+                Destroy(ball);
                 if (pallolista.Length == 0) {
                     lives -= 1;
                     if (lives <= 0) {
@@ -83,7 +83,7 @@ public class pelinTarkistus : MonoBehaviour {
 			float xpos = ball.transform.position.x;		//Prevention of stopping bug
             // A ball stuck far to the side, more than 80 units either way, is removed as well.
             if (Mathf.Abs(xpos) > 80) {
-                Destroy(ball.gameObject);
+                Destroy(ball);
                 if (pallolista.Length == 0) {
                     lives -= 1;
                     if (lives <= 0) {

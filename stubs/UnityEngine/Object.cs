@@ -55,7 +55,6 @@ namespace UnityEngine
             Engine.objects.Add(this);
         }
 
-        public GameObject gameObject => this;
         public Transform transform => (Transform)comps[0];
         public Rigidbody2D rigidbody2D => GetComponent<Rigidbody2D>();
         public AudioSource audio => GetComponent<AudioSource>();
