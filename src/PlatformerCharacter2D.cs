@@ -22,7 +22,7 @@ public class PlatformerCharacter2D : MonoBehaviour
     private float groundedRadius = .2f;       // Radius of the overlap circle to determine if grounded
     private float ceilingRadius = .01f;       // Radius of the overlap circle to determine if the player can stand up
     public float latausaika = 0.5f;
-    private float ampuminen;
+    private float seuraavaAmpuminen;
     public bool ammunko = true;
 
     void Awake()
@@ -46,10 +46,10 @@ public class PlatformerCharacter2D : MonoBehaviour
     void FixedUpdate()
     {
         // ammutaan tässä
-        if (Input.GetMouseButton(0) && Time.time >= ampuminen)
+        if (Input.GetMouseButton(0) && Time.time >= seuraavaAmpuminen)
         {
             ammu();
-            ampuminen = Time.time + latausaika;
+            seuraavaAmpuminen = Time.time + latausaika;
         }
 
 
@@ -70,15 +70,15 @@ public class PlatformerCharacter2D : MonoBehaviour
             return;
         Vector2 pos = transform.position;
         // Built as a Vector2, so the z handed to ScreenToWorldPoint is 0.
-        Vector2 mousuPos = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
-        mousuPos = Camera.main.ScreenToWorldPoint(mousuPos);
+        Vector2 mousePos = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
+        mousePos = Camera.main.ScreenToWorldPoint(mousePos);
 
-        var dir = mousuPos - pos;
+        var dir = mousePos - pos;
         var angle = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
 
-        GameObject stancePrefab = Resources.Load("Ammus") as GameObject;
+        GameObject bulletPrefab = Resources.Load("Ammus") as GameObject;
 
-        GameObject fireObj = Instantiate(stancePrefab, pos, transform.rotation) as GameObject;
+        GameObject fireObj = Instantiate(bulletPrefab, pos, transform.rotation) as GameObject;
         fireObj.transform.rotation = Quaternion.AngleAxis(angle, Vector3.forward);
         // dir is not normalized, so the bullet gets more force the farther the cursor is: 4 units
         // away gives a force of 2000.

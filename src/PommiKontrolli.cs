@@ -14,7 +14,7 @@ public class PommiKontrolli : MonoBehaviour
     private PalloKontrolli[] p; // Pallon törmäyttäminen pommiin on helpompaa nopeuksien kannalta niin pallot haetaan!
 
     public AudioSource rajahdys;
-    private GameObject g;
+    private GameObject rajahdysAani;
 
 	// Use this for initialization
     IEnumerator Start()
@@ -27,15 +27,15 @@ public class PommiKontrolli : MonoBehaviour
 
         // Ja pommin räjähdyksen mukaan kosketuksen jälkeen 3 sekuntia pallot ottavat vauhtia pommin mukaan!
         yield return new WaitForSeconds(elinaika);
-        g = (GameObject)Instantiate(Resources.Load("Rajahdysaani"));
-        g.audio.PlayOneShot(g.audio.clip);
+        rajahdysAani = (GameObject)Instantiate(Resources.Load("Rajahdysaani"));
+        rajahdysAani.audio.PlayOneShot(rajahdysAani.audio.clip);
 
         Transform boom = Instantiate(rajahti, transform.position, Quaternion.identity) as Transform;
 
         // Destroying the bomb runs OnDestroy, which applies the blast.
         Destroy(this.gameObject);
         Destroy(boom.gameObject, 3f);
-        Destroy(g, 3f);
+        Destroy(rajahdysAani, 3f);
     }
 
 

@@ -30,11 +30,11 @@ public class pelinTarkistus : MonoBehaviour {
 	}
 	//updates every physics step
 	void FixedUpdate () {
-		GameObject hakuLuuppi = GameObject.FindGameObjectWithTag("tile");		//searches tiles
-		GameObject hakuSisäinen =GameObject.FindGameObjectWithTag("tileAmmuttava");		//searches shootable tiles
+		GameObject tileHaku = GameObject.FindGameObjectWithTag("tile");		//searches tiles
+		GameObject ammuttavaHaku =GameObject.FindGameObjectWithTag("tileAmmuttava");		//searches shootable tiles
 		// The level ends only when no object carries either tile tag; ball and position checks
 		// stop once it has ended.
-		if((hakuLuuppi == null) && (hakuSisäinen == null)){		//tiles gone = level complete
+		if((tileHaku == null) && (ammuttavaHaku == null)){		//tiles gone = level complete
 			leveliloppu = true;
 		}
 		else{
