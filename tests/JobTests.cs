@@ -162,11 +162,10 @@ public class JobTests : Play
     [Fact]
     public void GameIsOverWhenNoBallIsLeft()
     {
-        var check = (pelinTarkistus)Object.FindObjectsOfType(typeof(pelinTarkistus)).Single();
-        check.lives = 2;
+        Check.lives = 2;
         Object.Destroy(Ball);
         Run("frames 3");
-        Assert.Equal(1, check.lives);
+        Assert.Equal(1, Check.lives);
         Assert.Single(Tagged("pallo"));
         Assert.Empty(GUI.drawn.Skip(1));
         Object.Destroy(Ball);

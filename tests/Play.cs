@@ -22,6 +22,7 @@ public abstract class Play
 
     protected static GameObject Player => GameObject.FindGameObjectWithTag("Player");
     protected static GameObject Ball => GameObject.FindGameObjectWithTag("pallo");
+    protected static pelinTarkistus Check => (pelinTarkistus)Object.FindObjectsOfType(typeof(pelinTarkistus)).Single();
     protected static GameObject[] Tagged(string tag) => GameObject.FindGameObjectsWithTag(tag);
     protected static GameObject TileAt(float x) => Engine.objects.First(g => g.GetComponent<TileControl>() && g.transform.position.x == x);
     protected static GameObject FloorAt(float x) => Tagged("maa").First(g => g.transform.position.x == x);

@@ -60,7 +60,7 @@ public class RuleTests : Play
     {
         Application.LoadLevel(2);
         Run("frames 2");
-        ((pelinTarkistus)Object.FindObjectsOfType(typeof(pelinTarkistus)).Single()).lives = 3;
+        Check.lives = 3;
         Player.transform.position = new Vector3(0, -11);
         Run("frames 1");
         Assert.Contains("label Game Over.", GUI.drawn);
